@@ -102,6 +102,7 @@ public class 炼制 : MonoBehaviour
                 );
             材料数组[i] = null;
         }
+        判断炼制按钮显示();
     }
     public void 切换炼制类型()
     {
@@ -155,82 +156,23 @@ public class 炼制 : MonoBehaviour
             int p = k3;
             if (材料数组[p] != null)
             {
-                // Removes one unit per slotted material, matched by name: it decrements the count,
-                // or removes the entry when only one is left.
-                for (int k2 = 单例模式<玩家>.单例.材料背包.Count, i2 = 0; i2 < k2; i2++)
+                // The pick already took this unit off its bag entry; an entry left at 0 leaves the bag.
+                if (材料数组[p].数量 <= 0)
                 {
-                    if (单例模式<玩家>.单例.材料背包[i2] != null && 单例模式<玩家>.单例.材料背包[i2].名称 == 材料数组[p].名称)
-                    {
-                        if (单例模式<玩家>.单例.材料背包[i2].数量 > 1)
-                        {
-                            单例模式<玩家>.单例.材料背包[i2].数量--;
-                            break;
-                        }
-                        else
-                        {
-                            单例模式<玩家>.单例.材料背包.Remove(单例模式<玩家>.单例.材料背包[i2]);
-                            break;
-                        }
-                    }
+                    单例模式<玩家>.单例.材料背包.Remove(材料数组[p]);
                 }
                 材料数组[p] = null;
             }
         }
 
-
-        //然后扔回背包
         if (炼制类型 == 0)
         {
-            int l = 临时矿石背包.Count;
-            for (int k = 0; k < l; k++)
-            {
-                int p = k;
-                if (单例模式<玩家>.单例.材料背包.Contains(临时矿石背包[p]))
-                {
-                    for (int k2 = 单例模式<玩家>.单例.材料背包.Count, i2 = 0; i2 < k2; i2++)
-                    {
-                        if (单例模式<玩家>.单例.材料背包[i2].名称 == 临时矿石背包[p].名称)
-                        {
-                            单例模式<玩家>.单例.材料背包[i2].数量 += 临时矿石背包[p].数量;
-                            break;
-                        }
-                    }
-
-                }
-                else
-                {
-                    单例模式<玩家>.单例.材料背包.Add(临时矿石背包[k]);
-                }
-            }
-
-            
             武器 w = new 武器(i, j);
             单例模式<玩家>.单例.武器背包.Add(w);
             显示炼制结果(w);
         }
         else
         {
-            int l = 临时药草背包.Count;
-            for (int k = 0; k < l; k++)
-            {
-                int p = k;
-                if (单例模式<玩家>.单例.材料背包.Contains(临时药草背包[p]))
-                {
-                    for (int k2 = 单例模式<玩家>.单例.材料背包.Count, i2 = 0; i2 < k2; i2++)
-                    {
-                        if (单例模式<玩家>.单例.材料背包[i2].名称 == 临时药草背包[p].名称)
-                        {
-                            单例模式<玩家>.单例.材料背包[i2].数量 += 临时药草背包[p].数量;
-                            break;
-                        }
-                    }
-
-                }
-                else
-                {
-                    单例模式<玩家>.单例.材料背包.Add(临时药草背包[k]);
-                }
-            }
             // Category 1 is used for pills, matching the pill code in the market generator.
             消耗品 f = new 消耗品(1, i, j);
             单例模式<玩家>.单例.消耗品背包.Add(f);
@@ -364,10 +306,10 @@ public class 炼制 : MonoBehaviour
                 {
                     if (材料数组[v] != null)
                     {
-                        // The previously slotted material is reset to count 1 before it is
-                        // returned to the bag.
-                        材料数组[v].数量 = 1;
+                        // The previously slotted unit goes back to its bag entry, and back into
+                        // this list if it had left it.
                         单例模式<玩家>.单例.材料入包(材料数组[v], 1);
+                        if (!list.Contains(材料数组[v])) list.Add(材料数组[v]);
                     }
                     材料数组[v] = list[下标];
                     炼制材料[v].GetComponent<Image>().sprite = Resources.Load($"素材/物品/" + list[下标].底图, typeof(Sprite)) as Sprite;

@@ -248,7 +248,12 @@ public class 游戏首页 : MonoBehaviour
     //游戏结束
     public void 游戏结束(int t)
     {
-        
+        string[] 原因 = { "寿元耗尽，身死道消" };
+        PlayerPrefs.DeleteKey(PlayerPrefs.GetString("存档"));
+        PlayerPrefs.Save();
+        单例模式<玩家>.单例 = new 玩家();
+        gameObject.SetActive(false);
+        单例模式<数据>.单例.首页脚本.提示(原因[t]);
     }
     //冒险模式
     public void 切换冒险模式()
