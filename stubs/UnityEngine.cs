@@ -61,7 +61,6 @@ namespace UnityEngine
         {
             Component c = (Component)Activator.CreateInstance(componentType);
             c.gameObject = this;
-            c.name = name;
             components.Add(c);
             return c;
         }
@@ -100,8 +99,7 @@ namespace UnityEngine
         }
     }
 
-    public class Behaviour : Component { }
-    public class MonoBehaviour : Behaviour { }
+    public class MonoBehaviour : Component { }
     public class Sprite : Object { }
 
     [AttributeUsage(AttributeTargets.Field)]
