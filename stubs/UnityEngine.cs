@@ -116,7 +116,7 @@ namespace UnityEngine
 
     public static class JsonUtility
     {
-        internal static readonly JsonSerializerOptions options = new JsonSerializerOptions
+        static readonly JsonSerializerOptions options = new JsonSerializerOptions
         {
             IncludeFields = true,
             IgnoreReadOnlyProperties = true,
@@ -170,7 +170,6 @@ namespace UnityEngine.Events
     {
         readonly List<Action<T0>> calls = new List<Action<T0>>();
         public void AddListener(Action<T0> call) => calls.Add(call);
-        public void RemoveAllListeners() => calls.Clear();
         public void Invoke(T0 arg0) { foreach (Action<T0> a in calls.ToArray()) a(arg0); }
     }
 }
