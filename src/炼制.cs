@@ -121,8 +121,8 @@ public class 炼制 : MonoBehaviour
         int[] 概率2 = 计算炼制概率(0);
 
         int i = 0, j = 0;
-        // The roll is 0–99 and is compared with <=, so the first bucket also takes the value 0. If
-        // the weights total less than 100, a roll that falls past them keeps index 0.
+        // The roll is 0–99 and is compared with <, so each bucket takes as many values as its
+        // weight. If the weights total less than 100, a roll that falls past them keeps index 0.
         int 最终结果1 = UnityEngine.Random.Range(0, 100);
         int t1 = 0;
         int 最终结果2 = UnityEngine.Random.Range(0, 100);
@@ -132,7 +132,7 @@ public class 炼制 : MonoBehaviour
         for (int k = 0; k < 长度1; k++)
         {
             t1 += 概率1[k];
-            if (最终结果1 <= t1)
+            if (最终结果1 < t1)
             {
                 i = k;
                 break;
@@ -142,7 +142,7 @@ public class 炼制 : MonoBehaviour
         for (int k = 0; k < 长度2; k++)
         {
             t2 += 概率2[k];
-            if (最终结果2 <= t2)
+            if (最终结果2 < t2)
             {
                 j = k;
                 break;

@@ -239,6 +239,16 @@ public class 游戏测试
         Assert.DoesNotContain(p.材料背包, e => e.名称 == 草.名称);
         Assert.Equal("下品破境丹", Assert.Single(p.消耗品背包).名称);
         Assert.Contains("下品破境丹", PlayerPrefs.GetString("存档1"));
+
+        // A roll of 0 stays out of buckets with no weight: four 仙品玄玉 always give 仙品扇.
+        p.材料背包.Add(料(0, 4, 4, 2000));
+        点("再次炼制", "武器");
+        for (int n = 0; n < 500; n++)
+        {
+            for (int i = 0; i < 4; i++) 点($"炼制材料/{i}", "炼制背包容器/0/0");
+            点("炼制按钮", "再次炼制");
+        }
+        Assert.All(p.武器背包.Skip(1), e => Assert.Equal("仙品扇", e.名称));
     }
 
     [Fact]
