@@ -26,7 +26,6 @@ public class 数据
     public int[] 品质倍率 = { 1, 2, 4, 8, 16 };
     public string[] 品质底图 = { "道具框白色", "道具框绿色", "道具框蓝色", "道具框紫色", "道具框金色" };
     public string[] 武器类型名称 = { "剑", "刀", "枪", "锤", "扇" };
-    public string[] 功法类型名称 = { "吐纳诀", "炼体诀", "御剑诀" };
     /// <summary>
     /// By 类别: spirit stones, pills (one per crafting type), talismans.
     /// </summary>

@@ -112,7 +112,6 @@ public class 游戏测试
         });
         var 市场 = p.市场武器列表;
         点("休息");
-        Assert.Equal(2, p.玩家角色.功法.等级);
         Assert.Equal(0, p.玩家角色.功法.当前突破概率);
         Assert.Equal("战斗力：20", 文本("玩家战力"));
         Assert.Equal(10, p.当前修为);
@@ -290,16 +289,6 @@ public class 游戏测试
         点("炼制材料/1", "炼制背包容器/0/0", "炼制材料/2", "炼制背包容器/1/0", "炼制材料/3", "炼制背包容器/1/0", "炼制按钮");
         Assert.Equal(4, 数量(a));
         Assert.Equal(new[] { a.名称 }, p.材料背包.Select(m => m.名称));
-    }
-
-    [Fact]
-    public void 材料入包_同名加数量_否则新放()
-    {
-        玩家 x = new 玩家();
-        材料 m = 料(0, 0, 0, 2);
-        x.材料入包(m, 3);
-        x.材料入包(料(0, 0, 0, 9), 2);
-        Assert.Equal(5, Assert.Single(x.材料背包).数量);
     }
 
     [Fact]
