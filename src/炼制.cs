@@ -60,23 +60,21 @@ public class 炼制 : MonoBehaviour
         临时矿石背包 = new List<材料>();
         临时药草背包 = new List<材料>();
         int l = 单例模式<玩家>.单例.材料背包.Count;
+        int i;
+        for (i = 0; i < l; i++)
         {
-            int i;
-            for (i = 0; i < l; i++)
+            if (单例模式<玩家>.单例.材料背包[i].材料种类 == 0)
             {
-                if (单例模式<玩家>.单例.材料背包[i].材料种类 == 0)
-                {
-                    临时矿石背包.Add(单例模式<玩家>.单例.材料背包[i]);
-                }
-                else
-                {
-                    临时药草背包.Add(单例模式<玩家>.单例.材料背包[i]);
-                }
+                临时矿石背包.Add(单例模式<玩家>.单例.材料背包[i]);
+            }
+            else
+            {
+                临时药草背包.Add(单例模式<玩家>.单例.材料背包[i]);
             }
         }
-        临时矿石背包.Sort(((材料 x, 材料 y) => { return y.价值.CompareTo(x.价值); }));
-        临时药草背包.Sort(((材料 x, 材料 y) => { return y.价值.CompareTo(x.价值); }));
-        for (int i = 0; i < 4; i++)
+        临时矿石背包.Sort((x, y) => y.价值.CompareTo(x.价值));
+        临时药草背包.Sort((x, y) => y.价值.CompareTo(x.价值));
+        for (i = 0; i < 4; i++)
         {
             if (材料数组[i] != null)
             {
@@ -127,9 +125,7 @@ public class 炼制 : MonoBehaviour
         int t1 = 0;
         int 最终结果2 = UnityEngine.Random.Range(0, 100);
         int t2 = 0;
-        int 长度1 = 概率1.Length;
-        int 长度2 = 概率2.Length;
-        for (int k = 0; k < 长度1; k++)
+        for (int k = 0; k < 概率1.Length; k++)
         {
             t1 += 概率1[k];
             if (最终结果1 < t1)
@@ -139,7 +135,7 @@ public class 炼制 : MonoBehaviour
             }
 
         }
-        for (int k = 0; k < 长度2; k++)
+        for (int k = 0; k < 概率2.Length; k++)
         {
             t2 += 概率2[k];
             if (最终结果2 < t2)
@@ -150,10 +146,8 @@ public class 炼制 : MonoBehaviour
 
         }
         //销毁材料
-        int k3;
-        for (k3 = 0; k3 < 4; k3++)
+        for (int p = 0; p < 4; p++)
         {
-            int p = k3;
             if (材料数组[p] != null)
             {
                 // The pick already took this unit off its bag entry; an entry left at 0 leaves the bag.
@@ -214,14 +208,14 @@ public class 炼制 : MonoBehaviour
     }
 
     //计算炼制概率
-    private int[] 计算炼制概率(int v)
+    private int[] 计算炼制概率(int 计算品质)
     {
         int[] _ran;
         int l;
         int l2;
         // Pill quality uses 4 buckets; weapon quality and every type table use 5. Each slot
         // contributes, and all four slots must be filled, or the k loop dereferences null.
-        if (v == 1 && 炼制类型 == 1)
+        if (计算品质 == 1 && 炼制类型 == 1)
         {
             l = 4;
             l2 = 4;
@@ -236,7 +230,7 @@ public class 炼制 : MonoBehaviour
         for (int k = 0; k < l; k++)
         {
 
-            if (v == 0)
+            if (计算品质 == 0)
             {
                 if (炼制类型 == 0)
                 {
@@ -268,23 +262,21 @@ public class 炼制 : MonoBehaviour
         return _ran;
     }
 
-    public void 打开背包(int v,List<材料> list)
+    public void 打开背包(int 槽位, List<材料> list)
     {
         炼制背包面板.SetActive(true);
 
         int l;
         int i;
-        {
-            l= 炼制背包容器.childCount;
+        l = 炼制背包容器.childCount;
         int j;
-            for (j = 0; j < l; j++)
-            {
-                Destroy(炼制背包容器.GetChild(j).gameObject);
-            }
+        for (j = 0; j < l; j++)
+        {
+            Destroy(炼制背包容器.GetChild(j).gameObject);
         }
 
         l = list.Count;
-        list.Sort(((材料 x, 材料 y) => { return y.价值.CompareTo(x.价值); }));
+        list.Sort((x, y) => y.价值.CompareTo(x.价值));
         for (i = 0; i < l; i++)
         {
             int 下标 = i;
@@ -299,24 +291,24 @@ public class 炼制 : MonoBehaviour
                 g.transform.GetChild(0).GetChild(1).GetComponent<Image>().sprite = Resources.Load($"素材/物品/" + list[下标].图标, typeof(Sprite)) as Sprite;
                 g.transform.GetChild(0).GetChild(2).gameObject.SetActive(true);
                 g.transform.GetChild(0).GetChild(2).GetComponent<Text>().text = $"{list[下标].数量}";
-                // The pick handler captures the slot v and the list index. If an earlier pick
+                // The pick handler captures the slot and the list index. If an earlier pick
                 // removed an entry from the list, the captured index can point at a different
                 // material.
                 g.transform.GetChild(0).GetComponent<Button>().onClick.AddListener(() =>
                 {
-                    if (材料数组[v] != null)
+                    if (材料数组[槽位] != null)
                     {
                         // The previously slotted unit goes back to its bag entry, and back into
                         // this list if it had left it.
-                        单例模式<玩家>.单例.材料入包(材料数组[v], 1);
-                        if (!list.Contains(材料数组[v])) list.Add(材料数组[v]);
+                        单例模式<玩家>.单例.材料入包(材料数组[槽位], 1);
+                        if (!list.Contains(材料数组[槽位])) list.Add(材料数组[槽位]);
                     }
-                    材料数组[v] = list[下标];
-                    炼制材料[v].GetComponent<Image>().sprite = Resources.Load($"素材/物品/" + list[下标].底图, typeof(Sprite)) as Sprite;
-                    炼制材料[v].transform.GetChild(0).gameObject.SetActive(list[下标].发光);
-                    炼制材料[v].transform.GetChild(1).gameObject.SetActive(true);
-                    炼制材料[v].transform.GetChild(0).GetComponent<Image>().sprite = Resources.Load($"素材/物品/" + list[下标].发光图, typeof(Sprite)) as Sprite;
-                    炼制材料[v].transform.GetChild(1).GetComponent<Image>().sprite = Resources.Load($"素材/物品/" + list[下标].图标, typeof(Sprite)) as Sprite;
+                    材料数组[槽位] = list[下标];
+                    炼制材料[槽位].GetComponent<Image>().sprite = Resources.Load($"素材/物品/" + list[下标].底图, typeof(Sprite)) as Sprite;
+                    炼制材料[槽位].transform.GetChild(0).gameObject.SetActive(list[下标].发光);
+                    炼制材料[槽位].transform.GetChild(1).gameObject.SetActive(true);
+                    炼制材料[槽位].transform.GetChild(0).GetComponent<Image>().sprite = Resources.Load($"素材/物品/" + list[下标].发光图, typeof(Sprite)) as Sprite;
+                    炼制材料[槽位].transform.GetChild(1).GetComponent<Image>().sprite = Resources.Load($"素材/物品/" + list[下标].图标, typeof(Sprite)) as Sprite;
                     list[下标].数量--;
                     if (list[下标].数量 <= 0)
                     {
@@ -346,15 +338,12 @@ public class 炼制 : MonoBehaviour
     public void 关闭面板()
     {
         // Slotted materials go back into the bag on close so that nothing is lost.
-        for (int k3 = 0; k3 < 4; k3++)
+        for (int p = 0; p < 4; p++)
         {
+            if (材料数组[p] != null)
             {
-                int p = k3;
-                if (材料数组[p] != null)
-                {
-                    单例模式<玩家>.单例.材料入包(材料数组[p], 1);
-                    材料数组[p] = null;
-                }
+                单例模式<玩家>.单例.材料入包(材料数组[p], 1);
+                材料数组[p] = null;
             }
         }
         gameObject.SetActive(false);
