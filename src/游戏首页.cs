@@ -218,11 +218,10 @@ public class 游戏首页 : MonoBehaviour
                 long l灵力 = (long)Mathf.Clamp(Mathf.FloorToInt(单例模式<玩家>.单例.玩家角色.灵力上限 * 0.1f), 0, (单例模式<玩家>.单例.玩家角色.灵力上限 - 单例模式<玩家>.单例.玩家角色.灵力));
                 单例模式<玩家>.单例.玩家角色.血量 += l血量;
                 单例模式<玩家>.单例.玩家角色.灵力 += l灵力;
-                 单例模式<数据>.单例.首页脚本.提示($"你的血量和灵力有所恢复");
-                
+                单例模式<数据>.单例.首页脚本.提示($"你的血量和灵力有所恢复");
 
-               // Saves to the slot whose name is stored under the "存档" key.
-               存档类. 存档(PlayerPrefs.GetString("存档"));
+                // Saves to the slot whose name is stored under the "存档" key.
+                存档类.存档(PlayerPrefs.GetString("存档"));
             }
             更新玩家面板();
         }
@@ -272,7 +271,7 @@ public class 游戏首页 : MonoBehaviour
 
     public void 点开抽卡概率面板()
     {
-        string[] str = { "抽中概率：@\n超多灵石，修为，矿石，药草，极品以下。",
+        string[] 说明 = { "抽中概率：@\n超多灵石，修为，矿石，药草，极品以下。",
             "抽中概率：@\n大量灵石，修为，矿石，药草，上品以下。",
             "抽中概率：@（保底10中1）\n较多灵石，修为，矿石，药草，中品以下。",
             "抽中概率：@\n少量灵石，修为，矿石，药草，下品以下。",
@@ -281,12 +280,12 @@ public class 游戏首页 : MonoBehaviour
             "抽中概率：@\n遭遇恐怖的敌人。" };
         // Maps each display row to an index in the draw odds. The text rows run from best
         // resources to strongest enemy, and this array reorders the odds to match.
-        int[] j = { 5, 4, 3, 6, 2, 1, 0 };
+        int[] 概率下标 = { 5, 4, 3, 6, 2, 1, 0 };
 
         int i;
-        for (i = 0; i < 7; i++)
+        for (i = 0; i < 说明.Length; i++)
         {
-            抽卡概率文本容器.GetChild(i).Find("Text").GetComponent<Text>().text = str[i].Replace("@", 单例模式<玩家>.单例.玩家抽卡.抽卡概率[j[i]] + "");
+            抽卡概率文本容器.GetChild(i).Find("Text").GetComponent<Text>().text = 说明[i].Replace("@", 单例模式<玩家>.单例.玩家抽卡.抽卡概率[概率下标[i]] + "");
         }
     }
 
@@ -436,7 +435,7 @@ public class 游戏首页 : MonoBehaviour
 
     public void 回首页()
     {
-        存档类. 存档(PlayerPrefs.GetString("存档"));
+        存档类.存档(PlayerPrefs.GetString("存档"));
         gameObject.SetActive(false);
     }
 
